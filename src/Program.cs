@@ -1,0 +1,14 @@
+using System;
+using System.Windows.Forms;
+
+namespace Mw3WaveReminder {
+    static class Program {
+        /// <summary>
+        /// The main entry point for the application.
+        /// </summary>
+        [STAThread]
+        static void Main () {
+            Application.Run(new MainForm());
+        }
+    }
+}

@@ -87,9 +87,9 @@ namespace Mw3WaveReminder {
                 return;
             }
             var mapName = listBoxMaps.SelectedItem.ToString();
-            // Substring test on the raw Maps text; the first tier in resource order wins. It never
-            // throws, since every list entry was split out of some tier's Maps.
-            var tier = tiers.First(t => t.Maps.Contains(mapName));
+            // Whole-name match on the split Maps text; the first tier in resource order wins. It
+            // never throws, since every list entry was split out of some tier's Maps.
+            var tier = tiers.First(t => t.Maps.Split(new[] { ',', ' ' }, StringSplitOptions.RemoveEmptyEntries).Contains(mapName));
             labelTierInfo.Text = tier.WaveSummary;
         }
 

@@ -62,6 +62,9 @@ namespace Mw3WaveReminder.Tests {
                         Assert.Equal(tier.WaveSummary, label.Text);
                     }
                 }
+                // An earlier tier lists "VillageNight", which holds this name.
+                list.SelectedItem = "Village";
+                Assert.Equal(ReadTiers().Single(t => t.Name == "Hardened").WaveSummary, label.Text);
                 list.SelectedIndex = -1;
                 Assert.Equal("Select a Map...", label.Text);
             }

@@ -9,7 +9,8 @@ using Xunit;
 
 namespace Mw3WaveReminder.Tests {
     /// <summary>
-    /// The jobs J1-J3, through MainForm as Program builds it, with the embedded Tiers resource.
+    /// Map list, wave summary and full screen, through MainForm as Program builds it, with the
+    /// embedded Tiers resource.
     /// </summary>
     public class MainFormTests {
 
@@ -40,7 +41,7 @@ namespace Mw3WaveReminder.Tests {
         }
 
         [Fact]
-        public void J1_ListsEveryMapSortedAndShowsPrompt () {
+        public void ListsEveryMapSortedAndShowsPrompt () {
             using (var form = new MainForm()) {
                 var expected = ReadTiers().SelectMany(SplitMaps).OrderBy(m => m, StringComparer.CurrentCulture);
                 var list = Find<ListBox>(form, "listBoxMaps");
@@ -52,7 +53,7 @@ namespace Mw3WaveReminder.Tests {
         }
 
         [Fact]
-        public void J2_PickingMapShowsItsTierSummaryAndClearingShowsPrompt () {
+        public void PickingMapShowsItsTierSummaryAndClearingShowsPrompt () {
             using (var form = new MainForm()) {
                 var list = Find<ListBox>(form, "listBoxMaps");
                 var label = Find<Label>(form, "labelTierInfo");
@@ -71,7 +72,7 @@ namespace Mw3WaveReminder.Tests {
         }
 
         [Fact]
-        public void J3_FullScreenTogglesByKeyAndDoubleClickAndEscapeLeavesThenCloses () {
+        public void FullScreenTogglesByKeyAndDoubleClickAndEscapeLeavesThenCloses () {
             using (var form = new MainForm()) {
                 Raise(form, "OnKeyDown", new KeyEventArgs(Keys.F11));
                 Assert.True(IsFullScreen(form));
